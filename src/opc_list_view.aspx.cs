@@ -63,9 +63,10 @@ public partial class opc_list_view : System.Web.UI.Page
             Timer1.Enabled                = false;
             
             // Remove previous rows
-            TableRow headerRow = Table1.Rows[0];
-            Table1.Rows.Clear();
-            Table1.Rows.Add(headerRow);
+            while (Table1.Rows.Count > 1)
+            {
+                Table1.Rows.RemoveAt(1);
+            }
 
             OpcDbGateway.GatewayOPCServer server = (OpcDbGateway.GatewayOPCServer)Application["opc_server"];
 

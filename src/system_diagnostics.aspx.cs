@@ -6,14 +6,11 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Security.Principal;
-using OpcRcw.Comn;
-using OpcRcw.Da;
 using Opc;
 using Opc.Da;
 using System.Windows.Forms;
 using System.Web.Configuration;
 using System.Web.SessionState;
-using OpcComponent;
 using OpcDbGateway;
 
 public partial class system_diagnostics : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState

@@ -1,0 +1,29 @@
+using System;
+
+namespace OpcDbGateway
+{
+    /// <summary>
+    /// The one OPC server of the site, created by Global.asax from the server URL in web.config.
+    /// </summary>
+    public class GatewayOPCServer : Opc.Da.Server
+    {
+        private String m_url;
+
+        public GatewayOPCServer(String url)
+        {
+            m_url = url;
+        }
+
+        /// <summary>
+        /// Connects when not connected; returns whether the server is connected.
+        /// </summary>
+        public Boolean ReconnectIfNeeded()
+        {
+            if (GetStatus() == false)
+            {
+                Connect(m_url);
+            }
+            return GetStatus();
+        }
+    }
+}
