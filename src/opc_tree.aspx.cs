@@ -56,7 +56,7 @@ public partial class opc_tree : System.Web.UI.Page
             
             if (TreeView1.Nodes.Count > 0)
             {
-                if (TreeView1.SelectedNode.Parent != null)
+                if (TreeView1.SelectedNode == null || TreeView1.SelectedNode.Parent != null)
                 {
                     foreach (Control control in Panel1.Controls)
                     {
