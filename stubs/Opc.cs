@@ -150,17 +150,21 @@ namespace Opc.Da
         private String m_url;
         private String m_file;
 
+        // The URL names the address space file; a relative one is taken from the site root.
+        public Server(String url)
+        {
+            m_url = url;
+        }
+
         public String Name
         {
             get { return m_url; }
         }
 
-        // The URL names the address space file; a relative one is taken from the site root.
         // A file that does not exist does not connect.
-        public void Connect(String url)
+        public void Connect()
         {
-            m_url = url;
-            String file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, url);
+            String file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, m_url);
             m_file = File.Exists(file) ? file : null;
         }
 

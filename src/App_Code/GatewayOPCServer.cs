@@ -7,11 +7,8 @@ namespace OpcDbGateway
     /// </summary>
     public class GatewayOPCServer : Opc.Da.Server
     {
-        private String m_url;
-
-        public GatewayOPCServer(String url)
+        public GatewayOPCServer(String url) : base(url)
         {
-            m_url = url;
         }
 
         /// <summary>
@@ -21,7 +18,7 @@ namespace OpcDbGateway
         {
             if (GetStatus() == false)
             {
-                Connect(m_url);
+                Connect();
             }
             return GetStatus();
         }
