@@ -67,14 +67,19 @@ public class Site : IDisposable
 
     public XElement Item(String name)
     {
-        return XDocument.Load(ServerFile).Root.Elements("item").Single(e => (String)e.Attribute("name") == name);
+        return Item(XDocument.Load(ServerFile), name);
     }
 
     public void SetItem(String name, String value)
     {
         XDocument document = XDocument.Load(ServerFile);
-        document.Root.Elements("item").Single(e => (String)e.Attribute("name") == name).Value = value;
+        Item(document, name).Value = value;
         document.Save(ServerFile);
+    }
+
+    private static XElement Item(XDocument document, String name)
+    {
+        return document.Root.Elements("item").Single(e => (String)e.Attribute("name") == name);
     }
 
     public String Get(String page)
@@ -107,8 +112,14 @@ public class Site : IDisposable
     /// <summary>The text of an input of the page, null when the page does not render it.</summary>
     public static String Input(String html, String name)
     {
-        Match input = Regex.Match(html, "<input [^>]*name=\"" + name + "\"[^>]*>");
-        return input.Success ? WebUtility.HtmlDecode(Attribute(input.Value, "value") ?? "") : null;
+        String tag = InputTag(html, name);
+        return tag != "" ? WebUtility.HtmlDecode(Attribute(tag, "value") ?? "") : null;
+    }
+
+    /// <summary>The whole tag of an input of the page, empty when the page does not render it.</summary>
+    public static String InputTag(String html, String name)
+    {
+        return Regex.Match(html, "<input [^>]*name=\"" + name + "\"[^>]*>").Value;
     }
 
     public static String Attribute(String tag, String name)

@@ -48,13 +48,13 @@ public class TreeTests
         String html = Select(m_site.Get("opc_tree.aspx"), "Capacity");
 
         Assert.Equal("100", Site.Input(html, "item_value"));
-        Assert.Contains("readonly", Regex.Match(html, "<input [^>]*name=\"item_value\"[^>]*>").Value);
+        Assert.Contains("readonly", Site.InputTag(html, "item_value"));
         Assert.Null(Site.Input(html, "Button1"));
 
         html = Select(html, "Tank");
 
         Assert.Equal("", Site.Input(html, "item_name"));
-        Assert.Contains("disabled", Regex.Match(html, "<input [^>]*name=\"item_value\"[^>]*>").Value);
+        Assert.Contains("disabled", Site.InputTag(html, "item_value"));
         Assert.Null(Site.Input(html, "Button1"));
     }
 
