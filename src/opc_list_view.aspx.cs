@@ -173,7 +173,7 @@ public partial class opc_list_view : System.Web.UI.Page
                     
                     // ItemName
                     TableCell tableCellName = new TableCell();
-                    tableCellName.Text = value.ItemName;
+                    tableCellName.Text = Server.HtmlEncode(value.ItemName);
                     
                     // Value
                     TableCell tableCellValue = new TableCell();
@@ -183,7 +183,7 @@ public partial class opc_list_view : System.Web.UI.Page
 
                     if (value.Quality == Opc.Da.Quality.Good)
                     {
-                        tableCellValue.Text   = value.Value.ToString();
+                        tableCellValue.Text   = Server.HtmlEncode(value.Value.ToString());
                         tableCellQuality.Text = value.Quality.ToString();
                     }
                     else

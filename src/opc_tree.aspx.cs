@@ -102,7 +102,8 @@ public partial class opc_tree : System.Web.UI.Page
                 foreach (Opc.Da.BrowseElement element in elements)  
                 {
                     node = new TreeNode();
-                    node.Text = element.Name;
+                    node.Text = Server.HtmlEncode(element.Name);
+                    node.Value = element.ItemName;
 
                     if (element.HasChildren)
                     {
@@ -146,7 +147,8 @@ public partial class opc_tree : System.Web.UI.Page
                 foreach (Opc.Da.BrowseElement element in elements)
                 {
                     tempNode = new TreeNode();
-                    tempNode.Text = element.Name;
+                    tempNode.Text = Server.HtmlEncode(element.Name);
+                    tempNode.Value = element.ItemName;
                     if (element.HasChildren)
                     {
                         BrowseChildNodes(server, tempNode, element);
@@ -167,7 +169,7 @@ public partial class opc_tree : System.Web.UI.Page
         try
         {
             TreeNode selectedNode = ((TreeView)sender).SelectedNode;
-            String itemPath = (selectedNode.ValuePath).Replace("/", ".");
+            String itemPath = selectedNode.Value;
 
             OpcDbGateway.GatewayOPCServer server = (OpcDbGateway.GatewayOPCServer)Application["opc_server"];
             server.GetStatus();

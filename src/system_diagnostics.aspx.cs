@@ -333,8 +333,8 @@ public partial class system_diagnostics : System.Web.UI.Page, System.Web.Session
                                     continue;
                                 }
                                 // The error text is shown as returned by the server, without
-                                // trimming or encoding.
-                                this.sysVariablePlcLastErrorDescription.Text = opcItemResult.Value.ToString();
+                                // trimming, but HTML-encoded.
+                                this.sysVariablePlcLastErrorDescription.Text = Server.HtmlEncode(opcItemResult.Value.ToString());
                                 break;
                             }
                         case Constants.PlcPeriodCounter:

@@ -42,6 +42,7 @@ public class DiagnosticsTests
         m_site.SetItem("System.Status.Used Space.PlcLogsFULL", "True");
         m_site.SetItem("System.Control.TraceLog", "True");
         m_site.SetItem("System.Control.TimeLog", "True");
+        m_site.SetItem("System.Status.PlcLastErrorDescription", "Overflow in <Block1>");
         html = m_site.Get("system_diagnostics.aspx");
 
         Assert.Equal("SOFT PLC is stopped", Label(html, "sysVariablePlcStatus"));
@@ -51,6 +52,7 @@ public class DiagnosticsTests
         Assert.True(HasButton(html, "btnStopTraceLogging") && !HasButton(html, "btnStartTraceLogging"));
         Assert.Equal("Started", Label(html, "sysVariableTimeLog"));
         Assert.True(HasButton(html, "btnStopTimeLogging") && !HasButton(html, "btnStartTimeLogging"));
+        Assert.Equal("Overflow in &lt;Block1&gt;", Label(html, "sysVariablePlcLastErrorDescription"));
 
         String[][] reasons =
         {

@@ -36,9 +36,11 @@ public class ListViewTests
         Assert.Equal(new[] { " style=\"color:Red;\"", "", "Bad" }, new[] { temperature.Groups[1].Value, temperature.Groups[2].Value, temperature.Groups[3].Value });
 
         m_site.SetItem("Process.Tank.Level", "7.25");
+        m_site.SetItem("System.Status.PlcLastErrorDescription", "Overflow in <Block1>");
         html = m_site.Post("opc_list_view.aspx", html, "__EVENTTARGET", "Timer1", "__EVENTARGUMENT", "");
 
         Assert.Equal("7.25", Row(html, "Process.Tank.Level").Groups[2].Value);
+        Assert.Equal("Overflow in &lt;Block1&gt;", Row(html, "System.Status.PlcLastErrorDescription").Groups[2].Value);
         Assert.Single(Regex.Matches(html, "<th>Item</th>"));
     }
 

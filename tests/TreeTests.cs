@@ -1,5 +1,6 @@
 using System;
 using System.Text.RegularExpressions;
+using System.Xml.Linq;
 using Xunit;
 
 [Collection("site")]
@@ -66,5 +67,20 @@ public class TreeTests
 
         Assert.StartsWith("Error by writting the new value for OPC item!", Site.Input(html, "ErrorTextBox"));
         Assert.Equal("42.5", m_site.Item(Level).Value);
+    }
+
+    [Fact]
+    public void ANodeShowsItsBrowseNameAsTextAndReadsTheItemByItsOwnName()
+    {
+        XDocument document = XDocument.Load(m_site.ServerFile);
+        document.Root.Add(new XElement("item", new XAttribute("name", "Process.Pump <P1>.Flow m3/h"), new XAttribute("type", "System.Double"),
+            new XAttribute("access", "readable"), new XAttribute("quality", "Good"), "3.5"));
+        document.Save(m_site.ServerFile);
+
+        String html = m_site.Get("opc_tree.aspx");
+        Assert.Contains(">Pump &lt;P1&gt;</a>", html);
+
+        html = Select(html, "Flow m3/h");
+        Assert.Equal("3.5", Site.Input(html, "item_value"));
     }
 }
