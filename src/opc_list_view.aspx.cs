@@ -17,10 +17,10 @@ public partial class opc_list_view : System.Web.UI.Page
     {
         try
         {
-            OpcDbGateway.GatewayOPCServer m_server = (OpcDbGateway.GatewayOPCServer)Application["opc_server"];
-            if (m_server != null)
+            OpcDbGateway.GatewayOPCServer server = (OpcDbGateway.GatewayOPCServer)Application["opc_server"];
+            if (server != null)
             {
-                if (m_server.ReconnectIfNeeded() == true)
+                if (server.ReconnectIfNeeded() == true)
                 {  
                     //Always reload the data once the page has been loaded
                     Timer1.Enabled  = false;
@@ -29,7 +29,7 @@ public partial class opc_list_view : System.Web.UI.Page
                 }
                 else
                 {
-                    ShowErrorMessage(String.Format("Selected OPC Server '{0}' is not connected!", m_server.Name));
+                    ShowErrorMessage(String.Format("Selected OPC Server '{0}' is not connected!", server.Name));
                 }
             }
             else

@@ -17,16 +17,16 @@ public partial class opc_tree : System.Web.UI.Page
 
     protected void Page_Load(object sender, EventArgs e)
     {
-        OpcDbGateway.GatewayOPCServer m_server = (OpcDbGateway.GatewayOPCServer)Application["opc_server"];
-        if (m_server != null)
+        OpcDbGateway.GatewayOPCServer server = (OpcDbGateway.GatewayOPCServer)Application["opc_server"];
+        if (server != null)
         {
-            if (m_server.ReconnectIfNeeded() == true)
+            if (server.ReconnectIfNeeded() == true)
             {     
                 Browse();
             }
             else
             {
-                ShowErrorMessage(String.Format("Selected OPC Server '{0}' is not connected!", m_server.Name));
+                ShowErrorMessage(String.Format("Selected OPC Server '{0}' is not connected!", server.Name));
             }
         }
         else
@@ -83,7 +83,7 @@ public partial class opc_tree : System.Web.UI.Page
             }
 
             Opc.ItemIdentifier item = null;
-            OpcDbGateway.GatewayOPCServer m_server = (OpcDbGateway.GatewayOPCServer)(OpcDbGateway.GatewayOPCServer)Application["opc_server"];
+            OpcDbGateway.GatewayOPCServer server = (OpcDbGateway.GatewayOPCServer)(OpcDbGateway.GatewayOPCServer)Application["opc_server"];
 
             TreeNode node;
 
@@ -92,7 +92,7 @@ public partial class opc_tree : System.Web.UI.Page
 
             Opc.Da.BrowsePosition position = null;
 
-            Opc.Da.BrowseElement[] elements = m_server.Browse(
+            Opc.Da.BrowseElement[] elements = server.Browse(
                 item,
                 m_filters,
                 out position);
@@ -107,7 +107,7 @@ public partial class opc_tree : System.Web.UI.Page
 
                     if (element.HasChildren)
                     {
-                        BrowseChildNodes(m_server, node, element);
+                        BrowseChildNodes(server, node, element);
                     }
 
                     TreeView1.Nodes.Add(node);
@@ -142,18 +142,18 @@ public partial class opc_tree : System.Web.UI.Page
 
             if (elements != null)
             {
-                TreeNode tempNode;
+                TreeNode childNode;
 
                 foreach (Opc.Da.BrowseElement element in elements)
                 {
-                    tempNode = new TreeNode();
-                    tempNode.Text = Server.HtmlEncode(element.Name);
-                    tempNode.Value = element.ItemName;
+                    childNode = new TreeNode();
+                    childNode.Text = Server.HtmlEncode(element.Name);
+                    childNode.Value = element.ItemName;
                     if (element.HasChildren)
                     {
-                        BrowseChildNodes(server, tempNode, element);
+                        BrowseChildNodes(server, childNode, element);
                     }
-                    node.ChildNodes.Add(tempNode);
+                    node.ChildNodes.Add(childNode);
                 }
             }
         }
@@ -169,13 +169,13 @@ public partial class opc_tree : System.Web.UI.Page
         try
         {
             TreeNode selectedNode = ((TreeView)sender).SelectedNode;
-            String itemPath = selectedNode.Value;
+            String itemName = selectedNode.Value;
 
             OpcDbGateway.GatewayOPCServer server = (OpcDbGateway.GatewayOPCServer)Application["opc_server"];
             server.GetStatus();
             
             Opc.Da.Item item = new Opc.Da.Item();
-            item.ItemName = itemPath;
+            item.ItemName = itemName;
             item.ItemPath = (String.Empty);
             Opc.Da.Item[] items = new Opc.Da.Item[1] { item };
             Opc.Da.ItemValueResult[] results = null;
