@@ -83,7 +83,7 @@ public partial class opc_tree : System.Web.UI.Page
             }
 
             Opc.ItemIdentifier item = null;
-            OpcDbGateway.GatewayOPCServer server = (OpcDbGateway.GatewayOPCServer)(OpcDbGateway.GatewayOPCServer)Application["opc_server"];
+            OpcDbGateway.GatewayOPCServer server = (OpcDbGateway.GatewayOPCServer)Application["opc_server"];
 
             TreeNode node;
 
@@ -176,11 +176,9 @@ public partial class opc_tree : System.Web.UI.Page
             
             Opc.Da.Item item = new Opc.Da.Item();
             item.ItemName = itemName;
-            item.ItemPath = (String.Empty);
+            item.ItemPath = String.Empty;
             Opc.Da.Item[] items = new Opc.Da.Item[1] { item };
-            Opc.Da.ItemValueResult[] results = null;
-            
-            results = server.Read(items);
+            Opc.Da.ItemValueResult[] results = server.Read(items);
 
             if (results.Length > 0)
             {
