@@ -24,7 +24,7 @@ public partial class system_diagnostics : System.Web.UI.Page, System.Web.Session
         // The interval is in milliseconds and is read from appSettings on every request.
         // Convert.ToInt32 returns 0 when the key is missing and throws FormatException when the
         // text is not a whole number.
-        Timer1.Interval = System.Convert.ToInt32(WebConfigurationManager.AppSettings["timer_interval"]); ;
+        Timer1.Interval = System.Convert.ToInt32(WebConfigurationManager.AppSettings["timer_interval"]);
 
         // Page_Load runs on every request, including Timer ticks and button postbacks, and always
         // before the click or tick handler. After a click, the page shows the values read before
@@ -238,11 +238,8 @@ public partial class system_diagnostics : System.Web.UI.Page, System.Web.Session
             itemList.Add(item);
         }
 
-        // delcare ItemValueResults instance
-        ItemValueResult[] ivr = null;
-
         // Read from the OPC server
-        ivr = opcServer.Read(itemList.ToArray());
+        ItemValueResult[] ivr = opcServer.Read(itemList.ToArray());
 
         // catch the return vlaue
         if (ivr.Length > 0)
@@ -600,10 +597,7 @@ public partial class system_diagnostics : System.Web.UI.Page, System.Web.Session
         item.ItemName = "System.Status.PlcRestart";
         item.ItemPath = "";
 
-        String value = "True";
-        // Convert.ToBoolean("True") gives true, so the value written is the bool true, not the
-        // string.
-        item.Value = Convert.ToBoolean(value);
+        item.Value = true;
  
         ItemValue[] itemArray = new ItemValue[1];
         itemArray[0] = item;
@@ -628,8 +622,7 @@ public partial class system_diagnostics : System.Web.UI.Page, System.Web.Session
         item.ItemName = "System.Status.PlcStop";
         item.ItemPath = "";
 
-        String value = "True";
-        item.Value = Convert.ToBoolean(value);
+        item.Value = true;
 
         ItemValue[] itemArray = new ItemValue[1];
         itemArray[0] = item;
@@ -654,20 +647,7 @@ public partial class system_diagnostics : System.Web.UI.Page, System.Web.Session
         item.ItemName = "System.Control.TraceLog";
         item.ItemPath = "";
 
-        String value = "True";
-        // start = false writes false and start = true writes true. The initial "True" is always
-        // replaced by one of the two branches.
-        if (start == false)
-        {
-            value = "False";
-        }
-        else
-        {
-            value = "True";
-        }
-        // Convert.ToBoolean accepts only "True" or "False" here, regardless of case, so it cannot
-        // throw for these two values.
-        item.Value = Convert.ToBoolean(value);
+        item.Value = start;
 
         ItemValue[] itemArray = new ItemValue[1];
         itemArray[0] = item;
@@ -689,18 +669,9 @@ public partial class system_diagnostics : System.Web.UI.Page, System.Web.Session
         item.ItemName = "System.Control.TimeLog";
         item.ItemPath = "";
 
-        String value = "True";
         // The start flag maps directly to the bool written: true turns time logging on and false
         // turns it off.
-        if (start == false)
-        {
-            value = "False";
-        }
-        else
-        {
-            value = "True";
-        }
-        item.Value = Convert.ToBoolean(value);
+        item.Value = start;
 
         ItemValue[] itemArray = new ItemValue[1];
         itemArray[0] = item;
