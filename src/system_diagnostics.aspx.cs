@@ -592,9 +592,8 @@ public partial class system_diagnostics : System.Web.UI.Page, System.Web.Session
         GatewayOPCServer opcServer = (GatewayOPCServer)Application["opc_server"];
         ItemValue item = new ItemValue();
 
-        // This name must match Constants.PlcRestart. Writing true to it asks the server to start
-        // the controller.
-        item.ItemName = "System.Status.PlcRestart";
+        // Writing true to this item asks the server to start the controller.
+        item.ItemName = Constants.PlcRestart;
         item.ItemPath = "";
 
         item.Value = true;
@@ -617,9 +616,8 @@ public partial class system_diagnostics : System.Web.UI.Page, System.Web.Session
         GatewayOPCServer opcServer = (GatewayOPCServer)Application["opc_server"];
         ItemValue item = new ItemValue();
 
-        // This name must match Constants.PlcStop. Writing true to it asks the server to stop the
-        // controller.
-        item.ItemName = "System.Status.PlcStop";
+        // Writing true to this item asks the server to stop the controller.
+        item.ItemName = Constants.PlcStop;
         item.ItemPath = "";
 
         item.Value = true;
@@ -644,7 +642,7 @@ public partial class system_diagnostics : System.Web.UI.Page, System.Web.Session
 
         // The write goes to the same item that the read loop uses for the trace log label. The
         // next read therefore shows whether the change took effect.
-        item.ItemName = "System.Control.TraceLog";
+        item.ItemName = Constants.TraceLog;
         item.ItemPath = "";
 
         item.Value = start;
@@ -666,7 +664,7 @@ public partial class system_diagnostics : System.Web.UI.Page, System.Web.Session
         ItemValue item = new ItemValue();
 
         // The write goes to the same item that the read loop uses for the time log label.
-        item.ItemName = "System.Control.TimeLog";
+        item.ItemName = Constants.TimeLog;
         item.ItemPath = "";
 
         // The start flag maps directly to the bool written: true turns time logging on and false
@@ -733,8 +731,7 @@ internal static class Constants
     public const String TraceLog = "System.Control.TraceLog";
     public const String TimeLog = "System.Control.TimeLog";
     /// <summary>
-    /// The start and stop commands are status items written with true. The write methods use the
-    /// same text as literals rather than these constants, so both must be kept in step.
+    /// The start and stop commands are status items written with true.
     /// </summary>
     public const String PlcRestart = "System.Status.PlcRestart";
     public const String PlcStop = "System.Status.PlcStop";
